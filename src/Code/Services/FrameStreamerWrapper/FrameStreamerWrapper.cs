@@ -4,7 +4,6 @@ using Zentevik.PmsMip.Public.Viewing.Foundation.Utilities.Models;
 using Zentevik.PmsNm.Generic.Utilities;
 using Zentevik.PmsNm.Interfaces.FrameStreamer;
 using Zentevik.PmsMip.Private.ProcessingService.Base.Utilities;
-using View = Zentevik.PmsMip.Private.Base.Utilities.Logging;
 
 namespace Zentevik.PmsSpect.Private.Services.FrameStreamerWrapper
 {
