@@ -31,7 +31,7 @@ namespace Zentevik.PmsSpect.Private.Services.FrameStreamerWrapper
             set
             {
                 servletUrl = value;
-                CreateClientIntance();
+                CreateClientInstance();
             }
         }
         /// <summary>
@@ -153,7 +153,7 @@ namespace Zentevik.PmsSpect.Private.Services.FrameStreamerWrapper
         /// <summary>
         /// Creates the wcf client instance.
         /// </summary>
-        private static void CreateClientIntance()
+        private static void CreateClientInstance()
         {
             serviceUri = new Uri(ProcessingServiceConfiguration.CreateUri(ServletUrl, uriSuffix));
             serviceLocationModel = ServiceLocationModel.FromUri(serviceUri);
